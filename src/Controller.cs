@@ -87,7 +87,7 @@ public class Controller : MonoBehaviour
 
         // A wrap happens only one frame after the fraction passes 1, so the pointer may briefly go
         // past the bottom.
-        if(part_in_sequence > 1)
+        if(part_in_sequence >= 1)
         {
             Start_New_Sequence();
         }
@@ -100,8 +100,6 @@ public class Controller : MonoBehaviour
         if (part_in_sequence * actions_amount >= next_action)
         {
             actions.enemy_location = enemy.GetComponent<Transform>().localPosition;
-            // If the index is still 5 when this runs, before the wrap resets it, it goes past the
-            // five slots.
             operationBtnGO[next_action].GetComponent<operation>().do_action();
             next_action++;
         }
