@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Holds the move set a robot can run; rb, cnrlr and enemy_location must be set before any action
+/// Holds the move set a robot can run; rb, cntrlr and enemy_location must be set before any action
 /// is invoked.
 /// </summary>
 public class Actions
 {
     public delegate void the_action();
     public Robot_BehaviourScript rb;
-    public Controller cnrlr;
+    public Controller cntrlr;
 
     public Vector3 enemy_location;
     the_action some_action;
@@ -21,7 +21,7 @@ public class Actions
     /// Half-width of the playable grid in local units: 0.16 * (8 - 1) / 2 = 0.56, so the outermost
     /// cell centres sit inside this bound.
     /// </summary>
-    float pos_num = 0.56005f;
+    float grid_half_width = 0.56005f;
 
     /// <summary>
     /// The list order must match Controller.actions_in_order, because the random index picks both
@@ -58,7 +58,7 @@ public class Actions
 
         // The enemy test compares floats exactly, so it only blocks when both positions came from
         // the same step arithmetic.
-        if (next_position.x >= -pos_num && next_position.x <= pos_num && next_position.y >= -pos_num && next_position.y <= pos_num && next_position != enemy_location)
+        if (next_position.x >= -grid_half_width && next_position.x <= grid_half_width && next_position.y >= -grid_half_width && next_position.y <= grid_half_width && next_position != enemy_location)
         {
             rb.GetComponent<Transform>().localPosition = next_position;
         }
@@ -94,7 +94,7 @@ public class Actions
         Vector3 next_position = rb.GetComponent<Transform>().localPosition;
         // The bound is tested on the current position, before the sideways offset, so a robot on
         // the edge can step off the grid.
-        if (next_position.x >= -pos_num && next_position.x <= pos_num && next_position.y >= -pos_num && next_position.y <= pos_num)
+        if (next_position.x >= -grid_half_width && next_position.x <= grid_half_width && next_position.y >= -grid_half_width && next_position.y <= grid_half_width)
         {
             next_position.x += rb.direction.y * rb.size;
             next_position.y -= rb.direction.x * rb.size;
@@ -104,7 +104,7 @@ public class Actions
     public void Step_Left()
     {
         Vector3 next_position = rb.GetComponent<Transform>().localPosition;
-        if (next_position.x >= -pos_num && next_position.x <= pos_num && next_position.y >= -pos_num && next_position.y <= pos_num)
+        if (next_position.x >= -grid_half_width && next_position.x <= grid_half_width && next_position.y >= -grid_half_width && next_position.y <= grid_half_width)
         {
             next_position.x -= rb.direction.y * rb.size;
             next_position.y += rb.direction.x * rb.size;
@@ -133,22 +133,22 @@ public class Actions
         {
             if(y_dif > 0 && myD.y == 1)
             {
-                Winn();
+                Win();
             }
             if (y_dif < 0 && myD.y == -1)
             {
-                Winn();
+                Win();
             }
         }
         if (y_dif <= eps && y_dif >= -eps)
         {
             if (x_dif > 0 && myD.x == 1)
             {
-                Winn();
+                Win();
             }
             if (x_dif < 0 && myD.x == -1)
             {
-                Winn();
+                Win();
             }
         }
     }
@@ -157,14 +157,14 @@ public class Actions
     /// The winner label comes from the controller's player flags; if both are set it reads
     /// "player12", and if neither, plain "player".
     /// </summary>
-    public void Winn()
+    public void Win()
     {
         string who_won = "player";
-        if (cnrlr.player1)
+        if (cntrlr.player1)
         {
             who_won += "1";
         }
-        if (cnrlr.player2)
+        if (cntrlr.player2)
         {
             who_won += "2";
         }

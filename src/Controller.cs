@@ -18,8 +18,8 @@ public class Controller : MonoBehaviour
     int next_action = 0;
     public GameObject pointer;
     float startSequenceTime;
-    float sequence_tume_to_end;
-    float secuenceTime;
+    float sequence_time_to_end;
+    float sequenceTime;
 
     public bool player1 = false;
     public bool player2 = false;
@@ -31,23 +31,23 @@ public class Controller : MonoBehaviour
 
     /// <summary>
     /// The Actions object is built here, not in Start, so the Actions reference exists before Start
-    /// calls Set_new_choise.
+    /// calls Set_new_choice.
     /// </summary>
     private void Awake()
     {
         actions = new Actions();
         actions.rb = player.GetComponent<Robot_BehaviourScript>();
-        actions.cnrlr = this;
+        actions.cntrlr = this;
         Start_New_Sequence();
         // This value is never read; the loop length is the fixed 5 seconds set in
         // Start_New_Sequence.
-        secuenceTime = actions_amount * actionTime;
+        sequenceTime = actions_amount * actionTime;
     }
 
     // Start is called before the first frame update
     void Start()
     {
-        Set_new_choise();
+        Set_new_choice();
     }
 
 
@@ -55,14 +55,14 @@ public class Controller : MonoBehaviour
     void Start_New_Sequence()
     {
         startSequenceTime = Time.realtimeSinceStartup;
-        sequence_tume_to_end = 5f;
+        sequence_time_to_end = 5f;
         next_action = 0;
     }
 
     /// <summary>
-    /// rnd is kept because Set_Choise reuses it to copy the offered sprite onto the chosen slot.
+    /// rnd is kept because Set_Choice reuses it to copy the offered sprite onto the chosen slot.
     /// </summary>
-    void Set_new_choise()
+    void Set_new_choice()
     {
 
         rnd = Random.Range(0, actions.actions_list.Count);
@@ -83,7 +83,7 @@ public class Controller : MonoBehaviour
     {
         // Fraction of the 5-second loop elapsed, e.g. 2.5 s gives 0.5, which is slot index 2.5 of
         // 5.
-        float part_in_sequence = (Time.realtimeSinceStartup - startSequenceTime) / sequence_tume_to_end;
+        float part_in_sequence = (Time.realtimeSinceStartup - startSequenceTime) / sequence_time_to_end;
 
         // A wrap happens only one frame after the fraction passes 1, so the pointer may briefly go
         // past the bottom.
@@ -104,7 +104,7 @@ public class Controller : MonoBehaviour
             next_action++;
         }
 
-        Set_Choise();
+        Set_Choice();
 
         if (Input.GetKeyDown(KeyCode.R))
         {
@@ -121,7 +121,7 @@ public class Controller : MonoBehaviour
     /// Player 1 uses the top-row digit keys and player 2 the keypad; player 1 wins if both flags
     /// are set. Any keyed slot takes the offered move and its sprite, then a new move is offered.
     /// </summary>
-    void Set_Choise()
+    void Set_Choice()
     {
         if (player1)
         {
@@ -129,31 +129,31 @@ public class Controller : MonoBehaviour
             {
                 operationBtnGO[0].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[0], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Alpha2))
             {
                 operationBtnGO[1].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[1], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Alpha3))
             {
                 operationBtnGO[2].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[2], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Alpha4))
             {
                 operationBtnGO[3].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[3], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Alpha5))
             {
                 operationBtnGO[4].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[4], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
         }else if(player2)
         {
@@ -161,31 +161,31 @@ public class Controller : MonoBehaviour
             {
                 operationBtnGO[0].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[0], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Keypad2))
             {
                 operationBtnGO[1].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[1], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Keypad3))
             {
                 operationBtnGO[2].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[2], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Keypad4))
             {
                 operationBtnGO[3].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[3], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
             if (Input.GetKeyDown(KeyCode.Keypad5))
             {
                 operationBtnGO[4].GetComponent<operation>().Set_new_action();
                 Set_sprite(operationBtnGO[4], rnd);
-                Set_new_choise();
+                Set_new_choice();
             }
         }
     }
