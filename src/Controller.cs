@@ -85,7 +85,7 @@ public class Controller : MonoBehaviour
         // 5.
         float part_in_sequence = (Time.realtimeSinceStartup - startSequenceTime) / sequence_time_to_end;
 
-        // A wrap happens only one frame after the fraction passes 1, so the pointer may briefly go
+        // The wrap comes after this frame's fraction was taken, so the pointer may briefly go
         // past the bottom.
         if(part_in_sequence >= 1)
         {

@@ -24,7 +24,7 @@ public class Robot_BehaviourScript : MonoBehaviour
 
         // Puts the robot in a corner from its start direction, e.g. direction.x = 1 gives -(0.08 *
         // 7) = -0.56 on both axes; with direction.x = 0 it lands at the centre.
-        float x = -((size / 2) * (float)(Arena.lengthOfArena - 1) * direction.x );
+        float x = -((size / 2) * (Arena.lengthOfArena - 1) * direction.x );
         GetComponent<Transform>().localPosition = new Vector3(x, x, 0);
         SpriteRotation();
     }
@@ -38,7 +38,7 @@ public class Robot_BehaviourScript : MonoBehaviour
 
     /// <summary>
     /// Debug moves are a tenth of a cell and skip the grid bounds; they are not called from the
-    /// shown code.
+    /// game's scripts.
     /// </summary>
     void Movement()
     {
