@@ -73,9 +73,9 @@ public static class Program
     static string Board()
     {
         StringBuilder board = new StringBuilder("\n");
-        for (int row = 7; row >= 0; row--)
+        for (int row = Arena.lengthOfArena - 1; row >= 0; row--)
         {
-            for (int column = 0; column < 8; column++)
+            for (int column = 0; column < Arena.lengthOfArena; column++)
             {
                 board.Append(Cell("Robot1", column, row) ?? Cell("Robot2", column, row) ?? " .");
             }

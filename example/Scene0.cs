@@ -34,7 +34,7 @@ public static class Scene0
         controller.player = player;
         controller.enemy = enemy;
         controller.operationBtnGO = new GameObject[5];
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < controller.operationBtnGO.Length; i++)
         {
             controller.operationBtnGO[i] = Slot(name + " slot " + (i + 1), controller);
         }

@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job played through scene 0 as the example builds it, with the example's own frame step.
+/// Each part of play run through scene 0 as the example builds it, with the example's own frame step.
 /// </summary>
 public class GameTests
 {
